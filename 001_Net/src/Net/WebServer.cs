@@ -1,0 +1,13 @@
+namespace Net
+{
+    /// <summary>
+    /// Holds no state or behaviour; the constructor does nothing.
+    /// </summary>
+    class WebServer
+    {
+        public WebServer()
+        {
+
+        }
+    }
+}

@@ -191,7 +191,9 @@ namespace Net
         {
             try
             {
-                SocketObj.EndReceive(ar);
+                // A receive of zero bytes means the other side has closed the connection.
+                if (SocketObj.EndReceive(ar) == 0)
+                    throw new SocketException((int)SocketError.ConnectionReset);
                 // Checked for null here, unlike the servers, so a client with no subscribers keeps
                 // receiving.
                 if (RemoteClientReceiveDataHandler != null)

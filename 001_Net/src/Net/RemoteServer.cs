@@ -9,7 +9,7 @@ namespace Net
     /// <summary>
     /// TCPSocket Server
     /// </summary>
-    class RemoteServer
+    public class RemoteServer
     {
         /// <summary>
         /// Unlike SocketServer, this listens on every interface at port 8002.
@@ -61,12 +61,13 @@ namespace Net
         }
         /// <MS>
         /// 功能：伺服端關閉連線
-        /// 方式：
+        /// 方式：關閉監聽的Socket，不再接受新的連線
         /// 輸入：
         /// 輸出：
         /// </MS>
         public void StopService()
         {
+            ServerSocket.Close();
         }
 
         void OnAccept(IAsyncResult ar)

@@ -61,7 +61,9 @@ namespace Net
             try
             {
                 //一樣，在此要先解封從另外一端送過來的資料，結束異步傳輸等待異步執行事項，表示異步傳輸已完成。
-                MySocket.EndReceive(ar);
+                // A receive of zero bytes means the other side has closed the connection.
+                if (MySocket.EndReceive(ar) == 0)
+                    throw new SocketException((int)SocketError.ConnectionReset);
                 //若Receive有資料，就會被recieveEvent，交給ReceiveHundle程式分析。 
                 RemoteReceiveDataHandler(this, ByteData);
 

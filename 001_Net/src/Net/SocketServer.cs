@@ -13,7 +13,7 @@ namespace Net
 	/// <summary>
 	/// TCPSocket Server
 	/// </summary>
-	class SocketServer
+	public class SocketServer
 	{
 		ReceiveDataDelagte ReceiveDataHandler;
 		/// <summary>設定服務Port號碼</summary>
@@ -73,12 +73,13 @@ namespace Net
 		}
         /// <MS>
         /// 功能：伺服端關閉連線
-        /// 方式：
+        /// 方式：關閉監聽的Socket，不再接受新的連線
         /// 輸入：
         /// 輸出：
         /// </MS>
         public void StopService()
 		{
+			ServerSocket.Close();
 		}
 		
 		void OnAccept(IAsyncResult ar)

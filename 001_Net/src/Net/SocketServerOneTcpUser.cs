@@ -65,7 +65,9 @@ namespace Net
                 //一樣，在此要先解封從另外一端送過來的資料
                 //告訴Socket說:「我不寄資料出去了，來接收資料吧!」
 
-                MySocket.EndReceive(ar);
+                // A receive of zero bytes means the other side has closed the connection.
+                if (MySocket.EndReceive(ar) == 0)
+                    throw new SocketException((int)SocketError.ConnectionReset);
 
                 // Handlers get the full buffer; the bytes after the received count stay zero
                 // because the buffer is new for each receive.

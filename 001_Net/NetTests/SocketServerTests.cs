@@ -1,0 +1,99 @@
+using System;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Net;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace NetTests
+{
+    public class SocketServerTests
+    {
+        internal static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+                Thread.Sleep(50);
+        }
+
+        internal static string Read(TcpClient client)
+        {
+            byte[] buffer = new byte[1024];
+            client.ReceiveTimeout = 5000;
+            int count = client.GetStream().Read(buffer, 0, buffer.Length);
+            return Encoding.ASCII.GetString(buffer, 0, count);
+        }
+
+        [Fact]
+        public void ClientTextArrivesAndServerSendsToEveryClient()
+        {
+            SocketServer server = new SocketServer();
+            string received = null;
+            server.ReceiveDataEvent += (user, data) => received = Encoding.ASCII.GetString(data).TrimEnd('\0');
+            Assert.True(server.StartService());
+            try
+            {
+                using (TcpClient first = new TcpClient("127.0.0.1", 8001))
+                using (TcpClient second = new TcpClient("127.0.0.1", 8001))
+                {
+                    first.GetStream().Write(Encoding.ASCII.GetBytes("Q1"), 0, 2);
+                    WaitFor(() => received != null);
+                    Assert.Equal("Q1", received);
+                    Assert.Equal("Q1", SocketServerOneTcpUser.Getsb);
+                    Assert.True(SocketServerOneTcpUser.ConnectCorrect);
+
+                    server.ServerSendCommand("S");
+                    Assert.Equal("S", Read(first));
+                    Assert.Equal("S", Read(second));
+                }
+            }
+            finally
+            {
+                server.StopService();
+            }
+        }
+
+        [Fact]
+        public void ConnectCorrectFallsOnlyWhenTheLastClientLeaves()
+        {
+            SocketServer server = new SocketServer();
+            server.ReceiveDataEvent += (user, data) => { };
+            Assert.True(server.StartService());
+            try
+            {
+                TcpClient first = new TcpClient("127.0.0.1", 8001);
+                TcpClient second = new TcpClient("127.0.0.1", 8001);
+                WaitFor(() => SocketServerOneTcpUser.ConnectCorrect);
+                Assert.True(SocketServerOneTcpUser.ConnectCorrect);
+
+                first.Close();
+                Thread.Sleep(300);
+                Assert.True(SocketServerOneTcpUser.ConnectCorrect);
+
+                second.Close();
+                WaitFor(() => !SocketServerOneTcpUser.ConnectCorrect);
+                Assert.False(SocketServerOneTcpUser.ConnectCorrect);
+            }
+            finally
+            {
+                server.StopService();
+            }
+        }
+
+        [Fact]
+        public void TakenPortFailsAndStoppedPortBindsAgain()
+        {
+            SocketServer server = new SocketServer();
+            Assert.True(server.StartService());
+            Assert.False(new SocketServer().StartService());
+
+            server.StopService();
+            Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", 8001));
+
+            SocketServer again = new SocketServer();
+            Assert.True(again.StartService());
+            again.StopService();
+        }
+    }
+}

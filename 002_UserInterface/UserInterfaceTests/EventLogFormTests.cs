@@ -191,5 +191,68 @@ namespace UserInterfaceTests
             Assert.Equal("Alle", Find<Button>("button30").Text);
             Assert.Equal("Ereignisse", form.Text);
         }
+        /// <summary>
+        /// Does what button27_Click does once the save dialog is answered, on this thread.
+        /// </summary>
+        string[] Export(string extension)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            typeof(EventLogForm).GetField("datagrid", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, Find<DataGridView>("dataGridView2"));
+            typeof(EventLogForm).GetField("fileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, file);
+            typeof(EventLogForm).GetMethod("ExportData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            Assert.Contains("File:" + file, Shown.Last());
+            return File.ReadAllLines(file);
+        }
+
+        [Fact]
+        public void ExportWritesTextFile()
+        {
+            Open();
+            Find<CheckBox>("checkBox11").Checked = true;
+            Click("button29");
+
+            Assert.Equal(new[]
+            {
+                "Machine: UPS 1",
+                "Date:" + ThisMonth.ToString("yyyy/MM"),
+                "",
+                "",
+                "Data time\t\t\tMachine Name\t\tEvent\t\t",
+                ThisMonth.AddDays(2).AddHours(22).ToString("yyyy/MM/dd HH:mm:ss") + "\t\tUPS 1\t\tBattery Low",
+            }, Export(".txt"));
+            Assert.StartsWith("|Export to text finished!", Shown.Last());
+            Assert.Equal(100, Find<ProgressBar>("progressBar1").Value);
+        }
+
+        [Fact]
+        public void ExportWritesExcelFileThroughExcel()
+        {
+            Open();
+            Find<CheckBox>("checkBox11").Checked = true;
+            Find<CheckBox>("checkBox2").Checked = true;
+            Click("button29");
+
+            Assert.Equal(new[]
+            {
+                "Machine: UPS 1",
+                "Date:" + ThisMonth.ToString("yyyy/MM"),
+                "Data time\tMachine Name\tEvent",
+                ThisMonth.AddDays(2).AddHours(22).ToString("yyyy/MM/dd HH:mm:ss") + "\tUPS 1\tBattery Low",
+                ThisMonth.AddDays(3).ToString("yyyy/MM/dd HH:mm:ss") + "\tUPS 1\tStop Testing",
+            }, Export(".xls"));
+            Assert.StartsWith("|Export to Excel finished!", Shown.Last());
+        }
+
+        [Fact]
+        public void ExportOfNoRowsWarnsInstead()
+        {
+            Open();
+            Find<DateTimePicker>("dateTimePicker2").Value = LastMonth.AddMonths(-1);
+            Click("button23");
+            Assert.Empty(Rows());
+
+            Click("button27");
+            Assert.Equal("Warning|No data to export!", Shown.Last());
+        }
     }
 }

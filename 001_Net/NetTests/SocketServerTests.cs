@@ -42,6 +42,10 @@ namespace NetTests
                     Assert.Equal("Q1", received);
                     Assert.Equal("Q1", SocketServerOneTcpUser.Getsb);
                     Assert.True(SocketServerOneTcpUser.ConnectCorrect);
+                    // Once the second client's text is in, the server has taken that client too.
+                    second.GetStream().Write(Encoding.ASCII.GetBytes("Q2"), 0, 2);
+                    WaitFor(() => received == "Q2");
+                    Assert.Equal("Q2", SocketServerOneTcpUser.Getsb);
 
                     server.ServerSendCommand("S");
                     Assert.Equal("S", Read(first));
@@ -58,13 +62,16 @@ namespace NetTests
         public void ConnectCorrectFallsOnlyWhenTheLastClientLeaves()
         {
             SocketServer server = new SocketServer();
-            server.ReceiveDataEvent += (user, data) => { };
+            int received = 0;
+            server.ReceiveDataEvent += (user, data) => received++;
             Assert.True(server.StartService());
             try
             {
                 TcpClient first = new TcpClient("127.0.0.1", 8001);
                 TcpClient second = new TcpClient("127.0.0.1", 8001);
-                WaitFor(() => SocketServerOneTcpUser.ConnectCorrect);
+                first.GetStream().WriteByte(65);
+                second.GetStream().WriteByte(66);
+                WaitFor(() => received == 2);
                 Assert.True(SocketServerOneTcpUser.ConnectCorrect);
 
                 first.Close();

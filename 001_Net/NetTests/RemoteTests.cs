@@ -54,6 +54,7 @@ namespace NetTests
                 Assert.True(client.DisConnect());
                 WaitFor(() => !RemoteServerOneTcpUser.NetClientCon);
                 Assert.False(RemoteServerOneTcpUser.NetClientCon);
+                Assert.Null(SendWhileClientsConnect(8002, () => server.ServerSendCommand("S")));
             }
             finally
             {

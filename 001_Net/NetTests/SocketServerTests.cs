@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -23,6 +24,36 @@ namespace NetTests
             client.ReceiveTimeout = 5000;
             int count = client.GetStream().Read(buffer, 0, buffer.Length);
             return Encoding.ASCII.GetString(buffer, 0, count);
+        }
+
+        /// <summary>
+        /// Sends over and over on another thread while 50 clients connect to the port, then closes
+        /// them; returns what the sending threw, or null.
+        /// </summary>
+        internal static Exception SendWhileClientsConnect(int port, Action send)
+        {
+            Exception error = null;
+            ManualResetEvent connected = new ManualResetEvent(false);
+            Thread sender = new Thread(() =>
+            {
+                try
+                {
+                    while (!connected.WaitOne(0))
+                        send();
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            List<TcpClient> clients = new List<TcpClient>();
+            sender.Start();
+            for (int i = 0; i < 50; i++)
+                clients.Add(new TcpClient("127.0.0.1", port));
+            connected.Set();
+            sender.Join();
+            clients.ForEach(client => client.Close());
+            return error;
         }
 
         [Fact]
@@ -51,6 +82,7 @@ namespace NetTests
                     Assert.Equal("S", Read(first));
                     Assert.Equal("S", Read(second));
                 }
+                Assert.Null(SendWhileClientsConnect(8001, () => server.ServerSendCommand("S")));
             }
             finally
             {

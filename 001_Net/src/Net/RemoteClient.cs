@@ -241,6 +241,7 @@ namespace Net
                 RegistryKey ks = Registry.LocalMachine.OpenSubKey("Software\\microsoft\\windows\\currentversion\\Run");
 
                 tempServerPath = (string)ks.GetValue("UPSCAPO");
+                ks.Close();
 
                 int i = tempServerPath.LastIndexOf("\\");
                 // Cuts off the file name. Example: C:\A\UPSCAPO.exe gives C:\A.

@@ -79,7 +79,9 @@ namespace Net
                 RemoteServerOneTcpUser TempUser = new RemoteServerOneTcpUser(AcceptedSocket);
                 TempUser.RemoteReceiveDataEvent += new RemoteReceiveDataDelagte(RemoteWinSockReceiveEvent);
                 TempUser.RemoteRemoveMeEvent += new RemoteRemoveMeDelagte(TempUser_RemoteRemoveMeEvent);
-                AllUser.Add(TempUser);
+                // Accepts, removals and sends run on different threads, so each takes the list's lock.
+                lock (AllUser)
+                    AllUser.Add(TempUser);
 
                 ServerSocket.BeginAccept(new AsyncCallback(OnAccept), null);
                 // Static flag for remote clients, set on any accept and cleared only when the list
@@ -90,14 +92,20 @@ namespace Net
             catch (Exception Exc)
             {
                 ShowLog(Exc.Message);
+                // A client that fails does not end the accepting; only a closed server socket does.
+                if (!(Exc is ObjectDisposedException))
+                    ServerSocket.BeginAccept(new AsyncCallback(OnAccept), null);
             }
         }
         private void TempUser_RemoteRemoveMeEvent(RemoteServerOneTcpUser TcpUser)
         {
-            AllUser.Remove(TcpUser);
-            if (AllUser.Count == 0)
+            lock (AllUser)
             {
-                RemoteServerOneTcpUser.NetClientCon = false;
+                AllUser.Remove(TcpUser);
+                if (AllUser.Count == 0)
+                {
+                    RemoteServerOneTcpUser.NetClientCon = false;
+                }
             }
         }
 
@@ -120,12 +128,12 @@ namespace Net
         /// </MS>
         public void ServerSendCommand(string Command)
         {
-            // A send failure here throws out of the loop, because RemoteServerOneTcpUser.Sned has
-            // no catch.
-            foreach (RemoteServerOneTcpUser TempUser in AllUser)
-            {
-                TempUser.Sned(Command);
-            }
+            // A client whose send fails is skipped; RemoteServerOneTcpUser.Sned catches the error.
+            lock (AllUser)
+                foreach (RemoteServerOneTcpUser TempUser in AllUser)
+                {
+                    TempUser.Sned(Command);
+                }
         }
         /// <MS>
         /// 功能：取得伺服區端的主機名稱

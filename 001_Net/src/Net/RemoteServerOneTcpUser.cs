@@ -48,7 +48,7 @@ namespace Net
             //第三個傳進去的是要存Byte陣列的大小
             //OnReceive是接收完後會執行的Function
 
-            MySocket.BeginReceive(ByteData, 0, ByteData.Length, System.Net.Sockets.SocketFlags.None, new AsyncCallback(OnReceive), MySocket);
+            MySocket.BeginReceive(ByteData, 0, ByteData.Length, System.Net.Sockets.SocketFlags.None, new AsyncCallback(OnReceive), ByteData);
         }
         /// <MS>
         /// 功能：Server接收遠端Client所傳送過來的資料
@@ -65,19 +65,22 @@ namespace Net
                 if (MySocket.EndReceive(ar) == 0)
                     throw new SocketException((int)SocketError.ConnectionReset);
                 //若Receive有資料，就會被recieveEvent，交給ReceiveHundle程式分析。 
-                RemoteReceiveDataHandler(this, ByteData);
+                // Handlers get the array this receive filled, carried in its state, even if the
+                // field has been replaced since.
+                RemoteReceiveDataHandler(this, (byte[])ar.AsyncState);
 
                 // A new buffer for each receive keeps the array passed to handlers from being
                 // overwritten.
                 ByteData = new byte[1024];
-                MySocket.BeginReceive(ByteData, 0, ByteData.Length, System.Net.Sockets.SocketFlags.None, new AsyncCallback(OnReceive), MySocket);
+                MySocket.BeginReceive(ByteData, 0, ByteData.Length, System.Net.Sockets.SocketFlags.None, new AsyncCallback(OnReceive), ByteData);
             }
             catch (Exception Exc)
             {
                 //若Receive中有異常狀況發生，就會刪除此Remote連線。
                 Console.WriteLine(Exc.Message);
-                // Any receive error removes this client from RemoteServer's list.
+                // Any receive error removes this client from RemoteServer's list and closes its socket.
                 RemoteRemoveMeHandler(this);
+                MySocket.Close();
             }
         }
         /// <MS>
@@ -95,7 +98,14 @@ namespace Net
             //BeginSend是把資料送出的傳輸命令。 
             //需要有:byte陣列、offet索引值、資料長度、送至遠端裝置數據輸出旗標、異步回呼函式、回呼函數狀態資訊
             //beginSend僅是開始傳輸動作，並不表示已經完成。有誤會要注意。
-            MySocket.BeginSend(t, 0, t.Length, System.Net.Sockets.SocketFlags.None, new AsyncCallback(OnSend), MySocket);
+            try
+            {
+                MySocket.BeginSend(t, 0, t.Length, System.Net.Sockets.SocketFlags.None, new AsyncCallback(OnSend), MySocket);
+            }
+            catch (Exception Exc)
+            {
+                Console.Write(Exc.Message);
+            }
         }
         /// <MS>
         /// 功能：送出後結束動作

@@ -93,7 +93,9 @@ namespace Net
 				// subscribers.
 				TempUser.ReceiveDataEvent += new ReceiveDataDelagte(WinSockReceiveEvent);
 				TempUser.RemoveMeEvent += new RemoveMeDelagte(TempUser_RemoveMeEvent);
-				AllUser.Add(TempUser);
+				// Accepts, removals and sends run on different threads, so each takes the list's lock.
+				lock (AllUser)
+					AllUser.Add(TempUser);
 				
 				// Starting the next accept after the list add means the next client arrives after
 				// this one is already listed.
@@ -106,16 +108,22 @@ namespace Net
 			catch ( Exception Exc )
 			{
 				ShowLog(Exc.Message);
+				// A client that fails does not end the accepting; only a closed server socket does.
+				if (!(Exc is ObjectDisposedException))
+					ServerSocket.BeginAccept(new AsyncCallback(OnAccept), null);
 			}
 		}
 		private void TempUser_RemoveMeEvent(SocketServerOneTcpUser TcpUser)
 		{
 			// The flag stays true while one or more clients remain in the list.
-			AllUser.Remove(TcpUser);
-            if (AllUser.Count == 0)
-            {
-                SocketServerOneTcpUser.ConnectCorrect = false;
-            }
+			lock (AllUser)
+			{
+				AllUser.Remove(TcpUser);
+				if (AllUser.Count == 0)
+				{
+					SocketServerOneTcpUser.ConnectCorrect = false;
+				}
+			}
 		}
 		
 		private void ShowLog(string Msg)
@@ -137,10 +145,11 @@ namespace Net
         public void ServerSendCommand(string Command)
 		{
 			// Sends are begun one after another; completion of each comes later in OnSend.
-			foreach ( SocketServerOneTcpUser TempUser in AllUser )
-			{
-				TempUser.Sned(Command);
-			}
+			lock (AllUser)
+				foreach ( SocketServerOneTcpUser TempUser in AllUser )
+				{
+					TempUser.Sned(Command);
+				}
         }
         /// <MS>
         /// 功能：取得伺服區端的主機名稱

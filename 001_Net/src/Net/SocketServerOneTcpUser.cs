@@ -96,8 +96,9 @@ namespace Net
             {
                 Console.WriteLine( Exc.Message );
                 // Any receive error, including a closed socket, removes this client from its
-                // server.
+                // server and closes its socket.
                 RemoveMeHandler(this);
+                MySocket.Close();
             }
         }
         /// <MS>

@@ -194,12 +194,17 @@ namespace UserInterfaceTests
         /// <summary>
         /// Does what button27_Click does once the save dialog is answered, on this thread.
         /// </summary>
-        string[] Export(string extension)
+        void RunExport(string file)
         {
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
             typeof(EventLogForm).GetField("datagrid", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, Find<DataGridView>("dataGridView2"));
             typeof(EventLogForm).GetField("fileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, file);
             typeof(EventLogForm).GetMethod("ExportData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+        }
+
+        string[] Export(string extension)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            RunExport(file);
             Assert.Contains("File:" + file, Shown.Last());
             return File.ReadAllLines(file);
         }
@@ -222,6 +227,12 @@ namespace UserInterfaceTests
             }, Export(".txt"));
             Assert.StartsWith("|Export to text finished!", Shown.Last());
             Assert.Equal(100, Find<ProgressBar>("progressBar1").Value);
+
+            // A file that can't be opened for writing is reported, and the buttons come back.
+            Find<Button>("button27").Enabled = false;
+            RunExport(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "EventLog.txt"));
+            Assert.Equal("|Export to text failed", Shown.Last());
+            Assert.True(Find<Button>("button27").Enabled);
         }
 
         [Fact]

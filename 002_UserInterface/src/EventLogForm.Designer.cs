@@ -499,6 +499,7 @@ namespace UserInterface
             float dy;
             Graphics graphics = this.CreateGraphics();
             dx = graphics.DpiX;
+            graphics.Dispose();
             float fontZoom = Convert.ToSingle(dx / 96.0);
 
             #region --系統語言項目--
@@ -616,6 +617,7 @@ namespace UserInterface
             float dy;
             Graphics graphics = this.CreateGraphics();
             dy = graphics.DpiY;
+            graphics.Dispose();
             float fontZoom = Convert.ToSingle(dy / 95.0);
 
             #region --系統語言項目--
@@ -1211,11 +1213,26 @@ namespace UserInterface
             {
                 backup = Thread.CurrentThread.CurrentCulture;
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-                Microsoft.Office.Interop.Excel.Application ExlRO = new Microsoft.Office.Interop.Excel.ApplicationClass();
+                Microsoft.Office.Interop.Excel.Application ExlRO = null;
+                // An Excel that is registered but fails to start is taken as not started.
+                try
+                {
+                    ExlRO = new Microsoft.Office.Interop.Excel.ApplicationClass();
+                }
+                catch
+                {
+                }
                 //判斷Excel是否有啟動
                 if (ExlRO == null)
                 {
                     MessageBox.Show(Form1.words[115]);
+                    button27.Enabled = true;
+                    button25.Enabled = true;
+                    button24.Enabled = true;
+                    button23.Enabled = true;
+                    button30.Enabled = true;
+                    button29.Enabled = true;
+                    button28.Enabled = true;
                     return;
                 }
                 try
@@ -1315,9 +1332,11 @@ namespace UserInterface
             } //以下是另存為Txt格式 
             else if (filetype.Equals("txt", StringComparison.CurrentCultureIgnoreCase))
             {
-                StreamWriter myStream = new StreamWriter(fileName);
+                StreamWriter myStream = null;
                 try
                 {
+                    // A file that can't be opened for writing is reported by the catch below.
+                    myStream = new StreamWriter(fileName);
                     #region 顯示選擇的年月
                     myStream.WriteLine(label66.Text + label2.Text);
                     myStream.WriteLine(label77.Text + dateTimePicker2.Value.ToString("yyyy/MM"));
@@ -1370,8 +1389,8 @@ namespace UserInterface
                     MessageBox.Show(ee.ToString());
                     MessageBox.Show(Form1.words[282]);
 
-                    myStream.Dispose();
-                    myStream.Close();
+                    myStream?.Dispose();
+                    myStream?.Close();
                     button27.Enabled = true;
                     button25.Enabled = true;
                     button24.Enabled = true;
@@ -1395,6 +1414,17 @@ namespace UserInterface
                 button28.Enabled = true;
                 //清空記憶陣列，避免暫存資料使系統當機
                 GC.Collect();
+            }
+            else
+            {
+                // Nothing is written for another file type; the buttons come back.
+                button27.Enabled = true;
+                button25.Enabled = true;
+                button24.Enabled = true;
+                button23.Enabled = true;
+                button30.Enabled = true;
+                button29.Enabled = true;
+                button28.Enabled = true;
             }
         }
         #endregion

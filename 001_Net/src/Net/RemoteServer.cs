@@ -76,12 +76,17 @@ namespace Net
             {
                 Socket AcceptedSocket = ServerSocket.EndAccept(ar);
 
-                RemoteServerOneTcpUser TempUser = new RemoteServerOneTcpUser(AcceptedSocket);
-                TempUser.RemoteReceiveDataEvent += new RemoteReceiveDataDelagte(RemoteWinSockReceiveEvent);
-                TempUser.RemoteRemoveMeEvent += new RemoteRemoveMeDelagte(TempUser_RemoteRemoveMeEvent);
-                // Accepts, removals and sends run on different threads, so each takes the list's lock.
-                lock (AllUser)
-                    AllUser.Add(TempUser);
+                // The client's receive waits for this lock, so data or a close that arrives at once
+                // finds the client's handlers attached and the client listed.
+                lock (AcceptedSocket)
+                {
+                    RemoteServerOneTcpUser TempUser = new RemoteServerOneTcpUser(AcceptedSocket);
+                    TempUser.RemoteReceiveDataEvent += new RemoteReceiveDataDelagte(RemoteWinSockReceiveEvent);
+                    TempUser.RemoteRemoveMeEvent += new RemoteRemoveMeDelagte(TempUser_RemoteRemoveMeEvent);
+                    // Accepts, removals and sends run on different threads, so each takes the list's lock.
+                    lock (AllUser)
+                        AllUser.Add(TempUser);
+                }
 
                 ServerSocket.BeginAccept(new AsyncCallback(OnAccept), null);
                 // Static flag for remote clients, set on any accept and cleared only when the list

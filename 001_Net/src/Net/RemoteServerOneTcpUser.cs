@@ -61,6 +61,8 @@ namespace Net
             try
             {
                 //一樣，在此要先解封從另外一端送過來的資料，結束異步傳輸等待異步執行事項，表示異步傳輸已完成。
+                // Waits while the server that accepted this socket is still attaching its handlers.
+                lock (MySocket) { }
                 // A receive of zero bytes means the other side has closed the connection.
                 if (MySocket.EndReceive(ar) == 0)
                     throw new SocketException((int)SocketError.ConnectionReset);

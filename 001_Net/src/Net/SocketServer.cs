@@ -88,14 +88,19 @@ namespace Net
 			{
                 Socket AcceptedSocket = ServerSocket.EndAccept(ar);
 				
-				SocketServerOneTcpUser TempUser = new SocketServerOneTcpUser(AcceptedSocket);
-				// Each client's data goes up through WinSockReceiveEvent to this server's
-				// subscribers.
-				TempUser.ReceiveDataEvent += new ReceiveDataDelagte(WinSockReceiveEvent);
-				TempUser.RemoveMeEvent += new RemoveMeDelagte(TempUser_RemoveMeEvent);
-				// Accepts, removals and sends run on different threads, so each takes the list's lock.
-				lock (AllUser)
-					AllUser.Add(TempUser);
+				// The client's receive waits for this lock, so data or a close that arrives at once
+				// finds the client's handlers attached and the client listed.
+				lock (AcceptedSocket)
+				{
+					SocketServerOneTcpUser TempUser = new SocketServerOneTcpUser(AcceptedSocket);
+					// Each client's data goes up through WinSockReceiveEvent to this server's
+					// subscribers.
+					TempUser.ReceiveDataEvent += new ReceiveDataDelagte(WinSockReceiveEvent);
+					TempUser.RemoveMeEvent += new RemoveMeDelagte(TempUser_RemoveMeEvent);
+					// Accepts, removals and sends run on different threads, so each takes the list's lock.
+					lock (AllUser)
+						AllUser.Add(TempUser);
+				}
 				
 				// Starting the next accept after the list add means the next client arrives after
 				// this one is already listed.

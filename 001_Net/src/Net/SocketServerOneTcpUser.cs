@@ -65,6 +65,8 @@ namespace Net
                 //一樣，在此要先解封從另外一端送過來的資料
                 //告訴Socket說:「我不寄資料出去了，來接收資料吧!」
 
+                // Waits while the server that accepted this socket is still attaching its handlers.
+                lock (MySocket) { }
                 // A receive of zero bytes means the other side has closed the connection.
                 if (MySocket.EndReceive(ar) == 0)
                     throw new SocketException((int)SocketError.ConnectionReset);

@@ -23,7 +23,7 @@ namespace Net
 
         private string path = "";
 
-        string[] SetArray = new string[15];
+        string[] SetArray;
         /// <summary>
         /// Created at construction so DisConnect in Connect always has a socket to close.
         /// </summary>
@@ -154,8 +154,7 @@ namespace Net
 			// Nothing is sent and no error is raised when the socket is not connected.
 			if (SocketObj.Connected )
 			{
-                byte[] t = new byte[ComData.Length];
-                t = Encoding.ASCII.GetBytes(ComData);
+                byte[] t = Encoding.ASCII.GetBytes(ComData);
 
                 SocketObj.BeginSend(t, 0, t.Length, System.Net.Sockets.SocketFlags.None, new AsyncCallback(OnSend), null);
 			}
@@ -199,8 +198,8 @@ namespace Net
                 if (RemoteClientReceiveDataHandler != null)
                     RemoteClientReceiveDataHandler(this, ByteData);
                 // The text ends at the first zero byte, or the full 1024 if there is none.
-                int i=1024;
-                for (int k = 0; k < 1024; k++)
+                int i = ByteData.Length;
+                for (int k = 0; k < ByteData.Length; k++)
                 {
                     if (ByteData[k] == 0x00)
                     {

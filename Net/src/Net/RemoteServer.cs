@@ -158,8 +158,7 @@ namespace Net
         /// </MS>
         public String GetLocalIP()
         {
-            IPAddress[] Addr = null;
-            Addr = Dns.GetHostByName(Dns.GetHostName()).AddressList;
+            IPAddress[] Addr = Dns.GetHostByName(Dns.GetHostName()).AddressList;
             return Addr[0].ToString();
         }
     }

@@ -95,8 +95,7 @@ namespace Net
         public void Sned(string ComData)
         {
             //先將送出的字串轉成byte陣列，準備把資料寫入網路串流裡頭 
-            byte[] t = new byte[ComData.Length];
-            t = Encoding.ASCII.GetBytes(ComData);
+            byte[] t = Encoding.ASCII.GetBytes(ComData);
             //BeginSend是把資料送出的傳輸命令。 
             //需要有:byte陣列、offet索引值、資料長度、送至遠端裝置數據輸出旗標、異步回呼函式、回呼函數狀態資訊
             //beginSend僅是開始傳輸動作，並不表示已經完成。有誤會要注意。
@@ -121,7 +120,6 @@ namespace Net
         {
             try
             {
-                Socket MySocket = (Socket)ar.AsyncState;
                 MySocket.EndSend(ar);
             }
             catch (Exception Exc)

@@ -174,8 +174,7 @@ namespace Net
         /// </MS>
         public String GetLocalIP()
         {
-            IPAddress[] Addr = null;
-            Addr = Dns.GetHostByName(Dns.GetHostName()).AddressList;
+            IPAddress[] Addr = Dns.GetHostByName(Dns.GetHostName()).AddressList;
             // Returns only the first address the host resolves to, and throws if the list is
             // empty.
             return Addr[0].ToString();

@@ -77,8 +77,8 @@ namespace Net
 
                 // The text ends at the first zero byte or at 1024. Example: "Q1" then zeros gives
                 // i = 2.
-                int i = 1024;
-                for (int k = 0; k < 1024; k++)
+                int i = ByteData.Length;
+                for (int k = 0; k < ByteData.Length; k++)
                 {
                     if (ByteData[k] == 0x00)
                     {
@@ -113,10 +113,8 @@ namespace Net
         public void Sned(string ComData)
         {
 	
-            // GetBytes replaces this array; ASCII turns non-ASCII characters into '?' one byte
-            // each, so the length matches the string.
-            byte[] t = new byte[ComData.Length];
-            t = Encoding.ASCII.GetBytes(ComData);
+            // ASCII turns each non-ASCII character into '?'.
+            byte[] t = Encoding.ASCII.GetBytes(ComData);
 
             try
             {
@@ -141,7 +139,6 @@ namespace Net
         {
             try
             {
-                Socket MySocket = (Socket)ar.AsyncState;
                 MySocket.EndSend(ar);
             }
             catch ( Exception Exc )

@@ -496,7 +496,6 @@ namespace UserInterface
         public void ChangeLanguage(bool changLan)
         {
             float dx;
-            float dy;
             Graphics graphics = this.CreateGraphics();
             dx = graphics.DpiX;
             graphics.Dispose();
@@ -613,7 +612,6 @@ namespace UserInterface
         private void EventLogForm_Load(object sender, System.EventArgs e)
         {
             //語系字型初始化選項
-            float dx;
             float dy;
             Graphics graphics = this.CreateGraphics();
             dy = graphics.DpiY;
@@ -721,7 +719,7 @@ namespace UserInterface
             #endregion
 
             CheckForIllegalCrossThreadCalls = false;
-            defaultSet(); ;
+            defaultSet();
 
             //Function
             dateTimePicker2.Value = System.DateTime.Now;
@@ -752,9 +750,7 @@ namespace UserInterface
 
         private void button23_Click(object sender, System.EventArgs e)
         {
-            string MachineName = null;
-
-            MachineName = "Machine1";
+            string MachineName = "Machine1";
 
 
             String SelectDate = dateTimePicker2.Value.ToString("yyyy/MM");
@@ -911,9 +907,7 @@ namespace UserInterface
         #region --filter --
         private void button29_Click(object sender, EventArgs e)
 		{
-            string MachininName = null;
-
-            MachininName = "Machine1"; 
+            string MachineName = "Machine1";
             
             String SelectDate = dateTimePicker2.Value.ToString("yyyy/MM");
 
@@ -942,7 +936,7 @@ namespace UserInterface
                 myConnection.Open();
                 string strSql;
 
-                if (MachininName == "All")
+                if (MachineName == "All")
                 {
                     strSql = "select Format(Date, 'yyyy/mm/dd hh:mm:ss') as [Time] , [MachineName] as [Machine Name] , [EventIndex] as [Event] from AllEvent where Format(date, 'yyyy/mm') = ? ";
                 }
@@ -1014,8 +1008,8 @@ namespace UserInterface
                 strSql = strSql.Replace("(or", "(");
                 myCommand = new OleDbDataAdapter(strSql, myConnection);
                 myCommand.SelectCommand.Parameters.AddWithValue("@SelectDate", SelectDate);
-                if (MachininName != "All")
-                    myCommand.SelectCommand.Parameters.AddWithValue("@MachineName", MachininName);
+                if (MachineName != "All")
+                    myCommand.SelectCommand.Parameters.AddWithValue("@MachineName", MachineName);
                 myDataSet = new DataSet();
                 myCommand.Fill(myDataSet, "EventList");
 
@@ -1118,7 +1112,7 @@ namespace UserInterface
 
             if (OfficeReg)
             {
-                if ((dataGridView2.RowCount) > 1)
+                if (dataGridView2.RowCount > 1)
                 {              
                         string ReportName = dateTimePicker2.Value.ToString("yyyyMM") + "EventLog";
                         saveFileDialog1.Filter = "Excel files (*.xls)|*.xls| Text files (*.txt)|*.txt";
@@ -1160,7 +1154,7 @@ namespace UserInterface
             }
             else
             {
-                if ((dataGridView2.RowCount) > 1)
+                if (dataGridView2.RowCount > 1)
                 {
                     
                         string ReportName = dateTimePicker2.Value.ToString("yyyyMM") + "EventLog";
@@ -1279,15 +1273,15 @@ namespace UserInterface
                         for (int j = 0; j < datagrid.Columns.Count; j++)
                             ExlRO.Cells[i + 4, j + 1] = datagrid[j, i].Value;
 
-                        if ((Cur_RC) == 0)
+                        if (Cur_RC == 0)
                             progressBar1.Value = 100;
                         else
                         {
-                            if (((i) % (Cur_RC)) == 0)
+                            if (i % Cur_RC == 0)
                             {
-                                int TempI = (i) / (Cur_RC);
+                                int TempI = i / Cur_RC;
                                 if (TempI < 100)
-                                    progressBar1.Value = (i) / (Cur_RC);
+                                    progressBar1.Value = TempI;
                                 else
                                     progressBar1.Value = 100;
                             }
@@ -1369,15 +1363,15 @@ namespace UserInterface
                                 myStream.Write("\t\t");
                             }
                         }
-                        if ((Cur_RC) == 0)
+                        if (Cur_RC == 0)
                             progressBar1.Value = 100;
                         else
                         {
-                            if (((i) % (Cur_RC)) == 0)
+                            if (i % Cur_RC == 0)
                             {
-                                int TempI = (i) / (Cur_RC);
+                                int TempI = i / Cur_RC;
                                 if (TempI < 100)
-                                    progressBar1.Value = (i) / (Cur_RC);
+                                    progressBar1.Value = TempI;
                                 else
                                     progressBar1.Value = 100;
                             }
